@@ -1,0 +1,177 @@
+using System;
+
+using com.tellenix_systemes.alsavel.codegen.Infra.Interfaces;
+using System.Runtime.InteropServices;
+
+using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
+
+/// <summary>
+/// An evaluator wrapper exposed to CLR
+/// </summary>
+public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
+{
+    /// <summary>
+    /// A helper method for clean up.
+    /// </summary>
+    private void DisposeUnmanaged()
+    {
+        DisposeNativeUnmanaged();
+    }
+
+    /// <summary>
+    /// Pass the template file to MTTEvaluator
+    /// </summary>
+    /// <param name="iMTLFile">the path of the template file</param>
+    public virtual void AddFile(string iMTLFile)
+    {
+        // StringToChar returns a native copy that this method must delete, after the evaluator
+        // call and before any throw.
+        sbyte* cpFilePath = Module1.StringToChar(iMTLFile);
+        int error = Module1.MTTEvaluator_AddFile(_evaluator, cpFilePath);
+        Module1.delete(cpFilePath);
+
+        // A negative return means parse failure; zero and positive counts are success.
+        if (error < 0)
+        {
+            throw new ArgumentException("Unable to parse the given template file.");
+        }
+    }
+
+    /// <summary>
+    /// Pass the file content to MTTEvaluator
+    /// </summary>
+    /// <param name="iFileContent">the content of the template file as a string</param>
+    public virtual void AddString(string iFileContent)
+    {
+        // Same pattern as AddFile: the native copy is freed before the error check so a throw
+        // never leaks it.
+        sbyte* cpString = Module1.StringToChar(iFileContent);
+        int error = Module1.MTTEvaluator_AddString(_evaluator, cpString);
+        Module1.delete(cpString);
+
+
+        if (error < 0)
+        {
+            throw new ArgumentException("Unable to parse the given template code.");
+        }
+
+    }
+
+    /// <summary>
+    /// Passes the environement variables to set inside the template to MTTEvaluator.
+    /// </summary>
+    /// <param name="iEffectivity">the name of the environement variable</param>
+    /// <param name="iValue">the value of the environement variable</param>
+    public virtual void SetEffectivity(string iEffectivity, string iValue)
+    {
+        sbyte* cpEffectivity = Module1.StringToChar(iEffectivity);
+        // Both strings are copied before the call and both freed after it, so the evaluator must
+        // copy any value it keeps.
+        sbyte* cpValue = Module1.StringToChar(iValue);
+
+        Module1.MTTEvaluator_SetEffectivity(_evaluator, cpEffectivity, cpValue);
+        
+        Module1.delete(cpEffectivity);
+        Module1.delete(cpValue);
+    }
+
+    /// <summary>
+    /// Calculate the coordinates of a code block inside a destination code block relatively to a reference code block.
+    /// </summary>
+    /// <param name="iReference">The reference code block</param>
+    /// <param name="iDestination"> The destination code block </param>
+    /// <param name="input">The code block to use to calculate the coordinates</param>
+    /// <returns>The corresponding code block in destination</returns>
+    public MTLCodeBlock FindCorrespondingOutput(MTLCodeEditorModel iReference, MTLCodeEditorModel iDestination, MTLCodeBlock input)
+    {
+        MTTEvaluationOutput* inputOutput;
+        MTTCodeBlockFindEvaluationOutputVisitor blockWithOutputToFind = null;
+        MTTCodeBlockNode node = null;
+        MTTCodeBlockLeaf leaf = null;
+
+        MTTCodeEditorModel referenceOutputModel = null;
+        MTTCodeEditorModel destionationOutputModel = null;
+        
+
+        // Only models built by this wrapper carry native outputs; any other model gives null
+        // rather than an error.
+        referenceOutputModel = iReference as MTTCodeEditorModel;
+        destionationOutputModel = iDestination as MTTCodeEditorModel;
+        if (Object.ReferenceEquals(null, referenceOutputModel) || 
+            Object.ReferenceEquals(null, destionationOutputModel))
+        {
+            return null;
+        }
+        MTTEvaluationOutput* referenceOutput = referenceOutputModel.GetEvaluationOutput();
+        MTTEvaluationOutput* destinationOutput = destionationOutputModel.GetEvaluationOutput();
+
+        inputOutput = null;
+        // Leaf is checked before node; a block that is neither leaves inputOutput null and the
+        // method returns null.
+        leaf = input as MTTCodeBlockLeaf;
+        if (!Object.ReferenceEquals(null, leaf))
+        {
+            inputOutput = leaf.GetEvaluationOutput();
+        }
+        node = input as MTTCodeBlockNode;
+        if (!Object.ReferenceEquals(null, node))
+        {
+            inputOutput = node.GetEvaluationOutput();
+        }
+
+
+        // Any missing native pointer, such as from a disposed block or model, ends the search with
+        // null.
+        if (referenceOutput == null || destinationOutput == null ||
+             inputOutput == null)
+        {
+            return null;
+        }
+
+        // The evaluator maps the input's output from the reference tree to the matching output in
+        // the destination tree, or returns null.
+        MTTEvaluationOutput* output = Module1.MTTEvaluator_FindCorrespondingOutput(_evaluator, referenceOutput, destinationOutput, inputOutput);
+        if (output == null)
+        {
+            return null;
+        }
+
+        // The native answer is turned back into a managed block by walking the destination tree
+        // and comparing pointers.
+        blockWithOutputToFind = new MTTCodeBlockFindEvaluationOutputVisitor(output);
+        iDestination.GetCodeBlock().Accept(blockWithOutputToFind);
+        // Can still be null if no block in the destination tree holds the returned output.
+        MTLCodeBlock outputCodeBlock = blockWithOutputToFind.GetCodeBlock();
+        return outputCodeBlock;
+    }
+
+    /// <summary>
+    /// Destructor.  Called by the ~MTTEvaluatorWrapper that
+    /// the compiler creates.
+    /// </summary>
+    /// <param name="isDisposing">if called by Dispose()</param>
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+    {
+        if (isDisposing)
+        {
+            DisposeUnmanaged();
+        }
+        else
+        {
+            DisposeNativeUnmanaged();
+        }
+    }
+
+    /// <summary>
+    /// The main entry-point for clean up.
+    /// </summary>
+    public void Dispose()
+    {
+        // Dispose both managed and unmanaged resources
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+
+    private unsafe MTTEvaluator* _evaluator;
+}

@@ -1,0 +1,115 @@
+using System;
+
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// An scanner wrapper exposed to CLR
+/// </summary>
+public unsafe partial class MTTScannerWrapper : IDisposable
+{
+    /// <summary>
+    /// A helper method for clean up.
+    /// </summary>
+    private void DisposeUnmanaged()
+    {
+        DisposeNativeUnmanaged();
+    }
+
+    /// <summary>
+    /// Add a source, the offset is the offset already
+    /// scanned
+    /// </summary>
+    /// <param name="source">The source to parse</param>
+    /// <param name="offset">the offset already scanned</param>
+    /// <returns>If it went well</returns>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool SetSource(string source, int offset)
+    {
+        // The previous source buffer is freed first because only one source is kept per scanner.
+        if (IntPtr.Zero != _source)
+        {
+            Marshal.FreeHGlobal(_source);
+        }
+
+        bool res;
+        // The text is copied as ANSI, so characters outside the current code page can change.
+        IntPtr cpString = Marshal.StringToHGlobalAnsi(source);
+        _source = cpString;
+
+        // A missing scanner or a negative native result both give false; the new buffer is still
+        // kept.
+        if (_scanner != null && Module1.MTTScanner_SetSource( _scanner, (sbyte*)_source.ToPointer(), offset) >= 0)
+        {//scanner does not take the ownership of the strings !!
+            res = true;
+        }
+        else
+        {
+            res = false;
+        }
+
+        return res;
+    }
+
+    /// <summary>
+    /// Get the scanner results and get the corresponding wrapper object information
+    /// </summary>
+    /// <param name="tokenInfo">the token information wrapper to put the information to</param>
+    /// <param name="state">the state</param>
+    /// <returns>If it went well</returns>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool ScanTokenAndProvideInfoAboutIt(MTTTokenInfoWrapper tokenInfo, int state)
+    {
+        bool res;
+
+        // The token wrapper must not be disposed yet, or the scanner writes through a freed
+        // pointer.
+        MTTTokenInfo* tokenI = tokenInfo.GetTokenInfo();
+
+        unsafe
+        {
+            // Results go straight into the wrapper's native struct, read back through Begin, End,
+            // State and the type.
+            if (_scanner != null && Module1.MTTScanner_ScanTokenAndProvideInfoAboutIt(_scanner, tokenI, state) >= 0)
+            {
+                res = true;
+            }
+            else
+            {
+                res = false;
+            }
+        }
+
+        return res;
+    }
+
+    /// <summary>
+    /// Destructor.  Called by the ~MTTScannerWrapper that
+    /// the compiler creates.
+    /// </summary>
+    /// <param name="isDisposing">if called by Dispose()</param>
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+    {
+        if (isDisposing)
+        {
+            DisposeUnmanaged();
+        }
+        else
+        {
+            DisposeNativeUnmanaged();
+        }
+    }
+
+    /// <summary>
+    /// The main entry-point for clean up.
+    /// </summary>
+    public void Dispose()
+    {
+        // Dispose both managed and unmanaged resources
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+
+    private unsafe MTTScanner* _scanner;
+    private IntPtr _source;
+}
