@@ -11,6 +11,27 @@ using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
 public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
 {
     /// <summary>
+    /// Constructor, creates the native evaluator
+    /// </summary>
+    public MTTEvaluatorWrapper()
+    {
+        _evaluator = Module1.MTTEvaluator_New();
+    }
+
+    /// <summary>
+    /// A helper method for clean up.
+    /// </summary>
+    private void DisposeNativeUnmanaged()
+    {
+        // The evaluator owns every evaluation output, so the models it gave lose theirs with it.
+        if (_evaluator != null)
+        {
+            Module1.MTTEvaluator_Delete(_evaluator);
+        }
+        _evaluator = null;
+    }
+
+    /// <summary>
     /// A helper method for clean up.
     /// </summary>
     private void DisposeUnmanaged()
@@ -73,6 +94,45 @@ public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
         
         Module1.delete(cpEffectivity);
         Module1.delete(cpValue);
+    }
+
+    /// <summary>
+    /// Evaluates the templates into a code editor model
+    /// </summary>
+    /// <returns>The code editor model of the evaluation</returns>
+    public virtual MTLCodeEditorModel Evaluate()
+    {
+        MTTEvaluationOutput* root = Module1.MTTEvaluator_Evaluate(_evaluator);
+        MTTCodeBlockNode rootNode = new MTTCodeBlockNode(root, null);
+        AddCodeBlocks(root, rootNode);
+        return new MTTCodeEditorModel(root, rootNode);
+    }
+
+    /// <summary>
+    /// Adds a code block for each child of an evaluation output
+    /// </summary>
+    /// <param name="iOutput">the evaluation output</param>
+    /// <param name="iNode">the code block node of the evaluation output</param>
+    private void AddCodeBlocks(MTTEvaluationOutput* iOutput, MTTCodeBlockNode iNode)
+    {
+        int count = Module1.MTTEvaluationOutput_GetChildCount(iOutput);
+        for (int i = 0; i < count; i++)
+        {
+            MTTEvaluationOutput* child = Module1.MTTEvaluationOutput_GetChild(iOutput, i);
+            sbyte* content = Module1.MTTEvaluationOutput_GetContent(child);
+            if (content == null)
+            {
+                AddCodeBlocks(child, new MTTCodeBlockNode(child, iNode));
+            }
+            else if (Module1.MTTEvaluationOutput_IsReadOnly(child))
+            {
+                new MTTCodeBlockLeaf(child, iNode, Marshal.PtrToStringAnsi((IntPtr)content), true);
+            }
+            else
+            {
+                new MTTCodeBlockLeaf(child, iNode, Marshal.PtrToStringAnsi((IntPtr)content), Module1.MTTEvaluationOutput_GetIndentationLevel(child));
+            }
+        }
     }
 
     /// <summary>

@@ -8,6 +8,32 @@ using System.Runtime.InteropServices;
 public unsafe partial class MTTScannerWrapper : IDisposable
 {
     /// <summary>
+    /// Constructor, creates the native scanner
+    /// </summary>
+    public MTTScannerWrapper()
+    {
+        _scanner = Module1.MTTScanner_New();
+    }
+
+    /// <summary>
+    /// A helper method for clean up.
+    /// </summary>
+    private void DisposeNativeUnmanaged()
+    {
+        // The scanner is deleted before the source that it reads.
+        if (_scanner != null)
+        {
+            Module1.MTTScanner_Delete(_scanner);
+        }
+        _scanner = null;
+        if (IntPtr.Zero != _source)
+        {
+            Marshal.FreeHGlobal(_source);
+        }
+        _source = IntPtr.Zero;
+    }
+
+    /// <summary>
     /// A helper method for clean up.
     /// </summary>
     private void DisposeUnmanaged()

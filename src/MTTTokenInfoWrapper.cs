@@ -8,6 +8,14 @@ using System.Runtime.InteropServices;
 public unsafe class MTTTokenInfoWrapper : IDisposable
 {
     /// <summary>
+    /// Constructor, allocates a zeroed native token info
+    /// </summary>
+    public MTTTokenInfoWrapper()
+    {
+        _tokenInfo = (MTTTokenInfo*)Module1.@new((uint)sizeof(MTTTokenInfo));
+    }
+
+    /// <summary>
     /// Destructor.  Called by the ~MTTTokenInfoWrapper that
     /// the compiler creates.
     /// </summary>
