@@ -1,7 +1,6 @@
 using System;
 
 using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
-using System.Runtime.InteropServices;
 
 
 /// <summary>
@@ -78,8 +77,7 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -106,7 +104,7 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeUnmanaged()
+    private void DisposeUnmanaged()
     {
         // Clearing the fields only drops references; the native output is not freed here.
         _toSearch = null;
@@ -124,10 +122,10 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
     /// <summary>
     /// Output found
     /// </summary>
-    private unsafe MTLCodeBlock _output;
+    private MTLCodeBlock _output;
 
     /// <summary>
     /// Evaluation output to search
     /// </summary>
-    private unsafe MTTEvaluationOutput* _toSearch;
+    private MTTEvaluationOutput* _toSearch;
 }

@@ -1,7 +1,5 @@
 using System;
 
-using System.Runtime.InteropServices;
-
 using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
 
 /// <summary>
@@ -31,7 +29,7 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     /// <param name="iParentNode"> the parent node of the code block leaf</param>
     /// <param name="iContent">the content of the code block leaf</param>
     /// <param name="iReadOnly">If the content is modifiable</param>
-    public MTTCodeBlockLeaf(MTTEvaluationOutput* iOutput, MTLCodeBlockNode iParentNode, string iContent, [MarshalAs(UnmanagedType.U1)]bool iReadOnly)
+    public MTTCodeBlockLeaf(MTTEvaluationOutput* iOutput, MTLCodeBlockNode iParentNode, string iContent, bool iReadOnly)
         : base(iParentNode, iContent, iReadOnly)
     {
         // Same ownership rule as the other constructor: the pointer is stored, never copied or
@@ -44,8 +42,7 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         // Both branches only null the field, so disposing twice is harmless.
         if (isDisposing)
@@ -84,7 +81,7 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeUnmanaged()
+    private void DisposeUnmanaged()
     {
         _evaluationOutput = null;
     }
@@ -92,7 +89,7 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeNativeUnmanaged()
+    private void DisposeNativeUnmanaged()
     {
         // Nothing native is released; the pointer is simply forgotten.
         _evaluationOutput = null;
@@ -101,5 +98,5 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     /// <summary>
     /// Contains a pointer to the evaluation output of the evaluation of a C++ object
     /// </summary>
-    private unsafe MTTEvaluationOutput* _evaluationOutput;        
+    private MTTEvaluationOutput* _evaluationOutput;        
 }

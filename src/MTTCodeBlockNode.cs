@@ -1,7 +1,6 @@
 using System;
 
 using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Represents a node code block containing an evaluation output associated to a C++ object.
@@ -26,8 +25,7 @@ public unsafe class  MTTCodeBlockNode : MTLCodeBlockNode, IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -63,7 +61,7 @@ public unsafe class  MTTCodeBlockNode : MTLCodeBlockNode, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeUnmanaged()
+    private void DisposeUnmanaged()
     {
         // Both disposal paths just drop the pointer, so GetEvaluationOutput returns null
         // afterwards.
@@ -73,7 +71,7 @@ public unsafe class  MTTCodeBlockNode : MTLCodeBlockNode, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeNativeUnmanaged()
+    private void DisposeNativeUnmanaged()
     {
         _evaluationOutput = null;
     }
@@ -81,5 +79,5 @@ public unsafe class  MTTCodeBlockNode : MTLCodeBlockNode, IDisposable
     /// <summary>
     /// Contains a pointer to the evaluation output of a C++ object
     /// </summary>
-    private unsafe MTTEvaluationOutput* _evaluationOutput;        
+    private MTTEvaluationOutput* _evaluationOutput;        
 }

@@ -1,7 +1,6 @@
 using System;
 
 using com.tellenix_systemes.alsavel.codegen.Infra.CodeEditorModel;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Represents a codeEditorModel associated to a C++ object.
@@ -24,8 +23,7 @@ public unsafe class MTTCodeEditorModel : MTLCodeEditorModel, IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -60,7 +58,7 @@ public unsafe class MTTCodeEditorModel : MTLCodeEditorModel, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeUnmanaged()
+    private void DisposeUnmanaged()
     {
         // Dropping the pointer makes later FindCorrespondingOutput calls with this model return
         // null.
@@ -70,7 +68,7 @@ public unsafe class MTTCodeEditorModel : MTLCodeEditorModel, IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeNativeUnmanaged()
+    private void DisposeNativeUnmanaged()
     {
         // The finalizer path does the same as the disposing path and frees nothing.
         _evaluationOutput = null;
@@ -79,6 +77,6 @@ public unsafe class MTTCodeEditorModel : MTLCodeEditorModel, IDisposable
     /// <summary>
     /// Contains a pointer to the evaluation output of the evaluation of a C++ object
     /// </summary>
-    private unsafe MTTEvaluationOutput* _evaluationOutput;
+    private MTTEvaluationOutput* _evaluationOutput;
 
 }

@@ -210,8 +210,7 @@ public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -233,5 +232,5 @@ public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
         GC.SuppressFinalize(this);
     }
 
-    private unsafe MTTEvaluator* _evaluator;
+    private MTTEvaluator* _evaluator;
 }

@@ -48,7 +48,6 @@ public unsafe partial class MTTScannerWrapper : IDisposable
     /// <param name="source">The source to parse</param>
     /// <param name="offset">the offset already scanned</param>
     /// <returns>If it went well</returns>
-    [return: MarshalAs(UnmanagedType.U1)]
     public bool SetSource(string source, int offset)
     {
         // The previous source buffer is freed first because only one source is kept per scanner.
@@ -82,7 +81,6 @@ public unsafe partial class MTTScannerWrapper : IDisposable
     /// <param name="tokenInfo">the token information wrapper to put the information to</param>
     /// <param name="state">the state</param>
     /// <returns>If it went well</returns>
-    [return: MarshalAs(UnmanagedType.U1)]
     public bool ScanTokenAndProvideInfoAboutIt(MTTTokenInfoWrapper tokenInfo, int state)
     {
         bool res;
@@ -91,18 +89,15 @@ public unsafe partial class MTTScannerWrapper : IDisposable
         // pointer.
         MTTTokenInfo* tokenI = tokenInfo.GetTokenInfo();
 
-        unsafe
+        // Results go straight into the wrapper's native struct, read back through Begin, End,
+        // State and the type.
+        if (_scanner != null && Module1.MTTScanner_ScanTokenAndProvideInfoAboutIt(_scanner, tokenI, state) >= 0)
         {
-            // Results go straight into the wrapper's native struct, read back through Begin, End,
-            // State and the type.
-            if (_scanner != null && Module1.MTTScanner_ScanTokenAndProvideInfoAboutIt(_scanner, tokenI, state) >= 0)
-            {
-                res = true;
-            }
-            else
-            {
-                res = false;
-            }
+            res = true;
+        }
+        else
+        {
+            res = false;
         }
 
         return res;
@@ -113,8 +108,7 @@ public unsafe partial class MTTScannerWrapper : IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -136,6 +130,6 @@ public unsafe partial class MTTScannerWrapper : IDisposable
         GC.SuppressFinalize(this);
     }
 
-    private unsafe MTTScanner* _scanner;
+    private MTTScanner* _scanner;
     private IntPtr _source;
 }

@@ -1,7 +1,5 @@
 using System;
 
-using System.Runtime.InteropServices;
-
 /// <summary>
 /// An token info wrapper exposed to CLR
 /// </summary>
@@ -20,8 +18,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
     /// the compiler creates.
     /// </summary>
     /// <param name="isDisposing">if called by Dispose()</param>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+    protected virtual void Dispose(bool isDisposing)
     {
         if (isDisposing)
         {
@@ -54,7 +51,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
     /// <summary>
     /// A helper method for clean up.
     /// </summary>
-    private unsafe void DisposeNativeUnmanaged()
+    private void DisposeNativeUnmanaged()
     {
         // The wrapper owns the token info and deletes it once; nulling it makes a second dispose a
         // no-op.
@@ -239,5 +236,5 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
         return tokenInfo;
     }
 
-    private unsafe MTTTokenInfo* _tokenInfo;
+    private MTTTokenInfo* _tokenInfo;
 }
