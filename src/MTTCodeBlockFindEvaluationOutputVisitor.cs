@@ -29,7 +29,7 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
         MTTCodeBlockLeaf codeBlock = iCodeBlock as MTTCodeBlockLeaf;
         // Blocks that are not MTT leaves carry no native output and are skipped; a null target
         // matches nothing.
-        if (_toSearch != null && !Object.ReferenceEquals(null, codeBlock))
+        if (_toSearch != null && codeBlock != null)
         {
             MTTEvaluationOutput* output = codeBlock.GetEvaluationOutput();
             // Matching is by pointer identity, not content, so only the exact native output object
@@ -51,7 +51,7 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
     {
         MTTCodeBlockNode codeBlock = iCodeBlock as MTTCodeBlockNode;
         // Same rule as for leaves: only MTT nodes take part, and a null target matches nothing.
-        if (_toSearch != null && !Object.ReferenceEquals(null, codeBlock))
+        if (_toSearch != null && codeBlock != null)
         {
             MTTEvaluationOutput* output = codeBlock.GetEvaluationOutput();
             if (output == _toSearch)
@@ -68,8 +68,7 @@ public unsafe class MTTCodeBlockFindEvaluationOutputVisitor : MTLICodeBlockVisit
     public MTLCodeBlock GetCodeBlock()
     {
         // Returns null when no visited block matched or after disposal.
-        MTLCodeBlock output = _output;
-        return output;
+        return _output;
     }
 
     /// <summary>

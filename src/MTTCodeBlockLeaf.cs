@@ -73,8 +73,7 @@ public unsafe class MTTCodeBlockLeaf : MTLCodeBlockLeaf, IDisposable
     {
         // After disposal this returns null, and the visitor and FindCorrespondingOutput then skip
         // the leaf.
-        MTTEvaluationOutput* output = _evaluationOutput;
-        return output;
+        return _evaluationOutput;
     }
 
 

@@ -54,8 +54,7 @@ public unsafe class  MTTCodeBlockNode : MTLCodeBlockNode, IDisposable
     /// <returns>The evaluation output</returns>
     public MTTEvaluationOutput* GetEvaluationOutput()
     {
-        MTTEvaluationOutput* output = _evaluationOutput;
-        return output;
+        return _evaluationOutput;
     }
 
     /// <summary>

@@ -51,8 +51,7 @@ public unsafe class MTTCodeEditorModel : MTLCodeEditorModel, IDisposable
     /// <returns>The evaluation output</returns>
     public MTTEvaluationOutput* GetEvaluationOutput()
     {
-        MTTEvaluationOutput* output = _evaluationOutput;
-        return output;
+        return _evaluationOutput;
     }
 
     /// <summary>

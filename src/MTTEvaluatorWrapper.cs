@@ -144,37 +144,27 @@ public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
     /// <returns>The corresponding code block in destination</returns>
     public MTLCodeBlock FindCorrespondingOutput(MTLCodeEditorModel iReference, MTLCodeEditorModel iDestination, MTLCodeBlock input)
     {
-        MTTEvaluationOutput* inputOutput;
-        MTTCodeBlockFindEvaluationOutputVisitor blockWithOutputToFind = null;
-        MTTCodeBlockNode node = null;
-        MTTCodeBlockLeaf leaf = null;
-
-        MTTCodeEditorModel referenceOutputModel = null;
-        MTTCodeEditorModel destionationOutputModel = null;
-        
-
         // Only models built by this wrapper carry native outputs; any other model gives null
         // rather than an error.
-        referenceOutputModel = iReference as MTTCodeEditorModel;
-        destionationOutputModel = iDestination as MTTCodeEditorModel;
-        if (Object.ReferenceEquals(null, referenceOutputModel) || 
-            Object.ReferenceEquals(null, destionationOutputModel))
+        MTTCodeEditorModel referenceOutputModel = iReference as MTTCodeEditorModel;
+        MTTCodeEditorModel destinationOutputModel = iDestination as MTTCodeEditorModel;
+        if (referenceOutputModel == null || destinationOutputModel == null)
         {
             return null;
         }
         MTTEvaluationOutput* referenceOutput = referenceOutputModel.GetEvaluationOutput();
-        MTTEvaluationOutput* destinationOutput = destionationOutputModel.GetEvaluationOutput();
+        MTTEvaluationOutput* destinationOutput = destinationOutputModel.GetEvaluationOutput();
 
-        inputOutput = null;
+        MTTEvaluationOutput* inputOutput = null;
         // Leaf is checked before node; a block that is neither leaves inputOutput null and the
         // method returns null.
-        leaf = input as MTTCodeBlockLeaf;
-        if (!Object.ReferenceEquals(null, leaf))
+        MTTCodeBlockLeaf leaf = input as MTTCodeBlockLeaf;
+        if (leaf != null)
         {
             inputOutput = leaf.GetEvaluationOutput();
         }
-        node = input as MTTCodeBlockNode;
-        if (!Object.ReferenceEquals(null, node))
+        MTTCodeBlockNode node = input as MTTCodeBlockNode;
+        if (node != null)
         {
             inputOutput = node.GetEvaluationOutput();
         }
@@ -198,11 +188,10 @@ public unsafe partial class MTTEvaluatorWrapper : MTLIProcessor, IDisposable
 
         // The native answer is turned back into a managed block by walking the destination tree
         // and comparing pointers.
-        blockWithOutputToFind = new MTTCodeBlockFindEvaluationOutputVisitor(output);
+        MTTCodeBlockFindEvaluationOutputVisitor blockWithOutputToFind = new MTTCodeBlockFindEvaluationOutputVisitor(output);
         iDestination.GetCodeBlock().Accept(blockWithOutputToFind);
         // Can still be null if no block in the destination tree holds the returned output.
-        MTLCodeBlock outputCodeBlock = blockWithOutputToFind.GetCodeBlock();
-        return outputCodeBlock;
+        return blockWithOutputToFind.GetCodeBlock();
     }
 
     /// <summary>

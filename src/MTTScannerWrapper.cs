@@ -56,23 +56,13 @@ public unsafe partial class MTTScannerWrapper : IDisposable
             Marshal.FreeHGlobal(_source);
         }
 
-        bool res;
         // The text is copied as ANSI, so characters outside the current code page can change.
-        IntPtr cpString = Marshal.StringToHGlobalAnsi(source);
-        _source = cpString;
+        _source = Marshal.StringToHGlobalAnsi(source);
 
         // A missing scanner or a negative native result both give false; the new buffer is still
         // kept.
-        if (_scanner != null && Module1.MTTScanner_SetSource( _scanner, (sbyte*)_source.ToPointer(), offset) >= 0)
-        {//scanner does not take the ownership of the strings !!
-            res = true;
-        }
-        else
-        {
-            res = false;
-        }
-
-        return res;
+        //scanner does not take the ownership of the strings !!
+        return _scanner != null && Module1.MTTScanner_SetSource( _scanner, (sbyte*)_source.ToPointer(), offset) >= 0;
     }
 
     /// <summary>
@@ -83,24 +73,13 @@ public unsafe partial class MTTScannerWrapper : IDisposable
     /// <returns>If it went well</returns>
     public bool ScanTokenAndProvideInfoAboutIt(MTTTokenInfoWrapper tokenInfo, int state)
     {
-        bool res;
-
         // The token wrapper must not be disposed yet, or the scanner writes through a freed
         // pointer.
         MTTTokenInfo* tokenI = tokenInfo.GetTokenInfo();
 
         // Results go straight into the wrapper's native struct, read back through Begin, End,
         // State and the type.
-        if (_scanner != null && Module1.MTTScanner_ScanTokenAndProvideInfoAboutIt(_scanner, tokenI, state) >= 0)
-        {
-            res = true;
-        }
-        else
-        {
-            res = false;
-        }
-
-        return res;
+        return _scanner != null && Module1.MTTScanner_ScanTokenAndProvideInfoAboutIt(_scanner, tokenI, state) >= 0;
     }
 
     /// <summary>

@@ -122,8 +122,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
         }
         set
         {
-            MTTTokenTypeWrap type = value;
-            switch (type)
+            switch (value)
             {
                 case MTTTokenTypeWrap.MTTStatementW:
                     *(global::MTTTokenType*)_tokenInfo = global::MTTTokenType.MTTStatement;
@@ -181,8 +180,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
         {
             // Begin is the int at byte offset 4, right after the 4-byte type; changing the native
             // layout breaks these offsets.
-            int begin = *(int*)((byte*)_tokenInfo + 4);
-            return begin;
+            return *(int*)((byte*)_tokenInfo + 4);
         }
         set
         {
@@ -198,8 +196,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
         get
         {
             // End is the int at byte offset 8.
-            int end = *(int*)((byte*)_tokenInfo + 8);
-            return end;
+            return *(int*)((byte*)_tokenInfo + 8);
         }
         set
         {
@@ -215,8 +212,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
         get
         {
             // State is the int at byte offset 12; the three ints plus the type make 16 bytes.
-            int state = *(int*)((byte*)_tokenInfo + 12);
-            return state;
+            return *(int*)((byte*)_tokenInfo + 12);
         }
         set
         {
@@ -232,8 +228,7 @@ public unsafe class MTTTokenInfoWrapper : IDisposable
     {
         // The scanner fills this structure in place, so the pointer must stay valid for the whole
         // scan.
-        MTTTokenInfo* tokenInfo = _tokenInfo;
-        return tokenInfo;
+        return _tokenInfo;
     }
 
     private MTTTokenInfo* _tokenInfo;
